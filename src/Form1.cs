@@ -179,8 +179,9 @@ namespace VirtualScreenMaximizer
             config.AppSettings.Settings.Clear();
 
             KeyEventArgs mKeyArg = (KeyEventArgs)textBoxMaxHK.Tag;
-            mKeyArg = new KeyEventArgs(Keys.F11 | Keys.Shift | Keys.Control);
-            textBoxMaxHK.Text = "Shift, Control F11";
+            // With no key pressed since the start, the hotkey in force is written back.
+            if (mKeyArg == null)
+                mKeyArg = new KeyEventArgs((Keys)maxKey.KeyCode | (maxKey.Alt ? Keys.Alt : 0) | (maxKey.Control ? Keys.Control : 0) | (maxKey.Shift ? Keys.Shift : 0));
             if (mKeyArg != null)
             {
                 string hkS = "";
@@ -188,25 +189,26 @@ namespace VirtualScreenMaximizer
                 hkS += (mKeyArg.Alt) ? "1" : "0";
                 hkS += (mKeyArg.Control) ? "1" : "0";
                 hkS += (mKeyArg.Shift) ? "1" : "0";
-                hkS += mKeyArg.KeyValue;
+                // The key code alone: under Mono, KeyValue keeps the modifier bits as well.
+                hkS += (int)mKeyArg.KeyCode;
                 hkS += " " + textBoxMaxHK.Text;
                 config.AppSettings.Settings.Add("maximize", hkS);
-                maxKey = new Maximizer.ConfiguredKey(mKeyArg.Alt, mKeyArg.Control, mKeyArg.Shift, mKeyArg.KeyValue);
+                maxKey = new Maximizer.ConfiguredKey(mKeyArg.Alt, mKeyArg.Control, mKeyArg.Shift, (int)mKeyArg.KeyCode);
             }
 
             KeyEventArgs rKeyArg = (KeyEventArgs)textBoxResHK.Tag;
-            rKeyArg = new KeyEventArgs(Keys.F9 | Keys.Shift | Keys.Control);
-            textBoxResHK.Text = "Shift, Control F9";
+            if (rKeyArg == null)
+                rKeyArg = new KeyEventArgs((Keys)resKey.KeyCode | (resKey.Alt ? Keys.Alt : 0) | (resKey.Control ? Keys.Control : 0) | (resKey.Shift ? Keys.Shift : 0));
             if (rKeyArg != null)
             {
                 string hk = "";
                 hk += (rKeyArg.Alt) ? "1" : "0";
                 hk += (rKeyArg.Control) ? "1" : "0";
                 hk += (rKeyArg.Shift) ? "1" : "0";
-                hk += rKeyArg.KeyValue;
+                hk += (int)rKeyArg.KeyCode;
                 hk += " " + textBoxResHK.Text;
                 config.AppSettings.Settings.Add("restore", hk);
-                resKey = new Maximizer.ConfiguredKey(rKeyArg.Alt, rKeyArg.Control, rKeyArg.Shift, rKeyArg.KeyValue);
+                resKey = new Maximizer.ConfiguredKey(rKeyArg.Alt, rKeyArg.Control, rKeyArg.Shift, (int)rKeyArg.KeyCode);
             }
 
             //salvataggio screen
@@ -224,6 +226,7 @@ namespace VirtualScreenMaximizer
             }
 
             config.AppSettings.Settings.Add("UseWorkingArea", UseWorkingAreaCheckbox.Checked.ToString());
+            configuredMockScreens.UseWorkingArea = UseWorkingAreaCheckbox.Checked;
             
             // This writes only the changed entries, but forces a save even if nothing looks
             // modified.
