@@ -19,6 +19,9 @@ namespace VirtualScreenMaximizer.Tests
     /// </summary>
     static class Desktop
     {
+        public const string Maximize = "011122 Shift, Control F11";
+        public const string Restore = "011120 Shift, Control F9";
+
         public static string ConfigPath
         {
             get { return ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath; }
@@ -92,7 +95,7 @@ namespace VirtualScreenMaximizer.Tests
         }
 
         // Presses keys with xdotool and pumps until the window's rectangle changes or time runs out.
-        public static Rectangle PressAndWait(string keys, IntPtr window)
+        private static Rectangle PressAndWait(string keys, IntPtr window)
         {
             Rectangle before = Rect(window);
             Run("xdotool", "key --clearmodifiers " + keys);
@@ -102,6 +105,19 @@ namespace VirtualScreenMaximizer.Tests
             }
             Pump(100);
             return Rect(window);
+        }
+
+        // The maximize keys stretch a focused xterm over both screens; the restore keys put it back.
+        public static void AssertHotkeysStretchAndRestore(string maximizeKeys, string restoreKeys)
+        {
+            IntPtr window;
+            using (Process xterm = Xterm(out window))
+            {
+                Rectangle before = Rect(window);
+                Assert.Equal(new Rectangle(0, 0, 1824, 768), PressAndWait(maximizeKeys, window));
+                Assert.Equal(before, PressAndWait(restoreKeys, window));
+                xterm.Kill();
+            }
         }
     }
 }

@@ -10,13 +10,10 @@ namespace VirtualScreenMaximizer.Tests
 {
     public class Form1Tests
     {
-        private const string Maximize = "011122 Shift, Control F11";
-        private const string Restore = "011120 Shift, Control F9";
-
         [Fact]
         public void StartsHiddenWithTheStoredHotkeysAndQuitEndsIt()
         {
-            Desktop.WriteSettings(Maximize, Restore);
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
             Form1 form = new Form1();
             bool visible = true;
             Timer timer = new Timer { Interval = 500 };
@@ -37,7 +34,7 @@ namespace VirtualScreenMaximizer.Tests
         [Fact]
         public void ConfigWindowDrawsEachScreenToScaleAndTogglesItsFlags()
         {
-            Desktop.WriteSettings(Maximize, Restore);
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
             Form1 form = Desktop.Start();
             Desktop.Call(form, "notifyIcon1_DoubleClick", form, EventArgs.Empty);
             Desktop.Pump(200);
@@ -64,7 +61,7 @@ namespace VirtualScreenMaximizer.Tests
         public void StoredScreensKeepTheirFlagsNewOnesStartOffAndDetachedOnesAreDropped()
         {
             string first = Maximizer.neuterDeviceName(Screen.AllScreens[0].DeviceName);
-            Desktop.WriteSettings(Maximize, Restore, "<add key=\"NumberOfConfiguredScreens\" value=\"2\" />" +
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore, "<add key=\"NumberOfConfiguredScreens\" value=\"2\" />" +
                 "<add key=\"ScreenDeviceName0\" value=\"" + first + "\" /><add key=\"ScreenVertical0\" value=\"true\" /><add key=\"ScreenHorizontal0\" value=\"false\" />" +
                 "<add key=\"ScreenDeviceName1\" value=\"Detached\" /><add key=\"ScreenVertical1\" value=\"true\" /><add key=\"ScreenHorizontal1\" value=\"true\" />");
             Form1 form = Desktop.Start();
@@ -81,7 +78,7 @@ namespace VirtualScreenMaximizer.Tests
         [Fact]
         public void HelpShowsTheBalloonOfTheControlUnderTheMouse()
         {
-            Desktop.WriteSettings(Maximize, Restore);
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
             Form1 form = Desktop.Start();
             Desktop.Call(form, "notifyIcon1_DoubleClick", form, EventArgs.Empty);
             Desktop.Pump(200);
@@ -109,7 +106,7 @@ namespace VirtualScreenMaximizer.Tests
         [Fact]
         public void AboutShowsTheNameAndVersionAndOkClosesIt()
         {
-            Desktop.WriteSettings(Maximize, Restore);
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
             Form1 form = Desktop.Start();
             string shown = null;
             Timer timer = new Timer { Interval = 200 };
@@ -133,7 +130,7 @@ namespace VirtualScreenMaximizer.Tests
         [Fact]
         public void AStoredHotkeyUnderFiveCharactersIsLeftUnsetAndTheProgramStillStarts()
         {
-            Desktop.WriteSettings("0111 F11", Restore);
+            Desktop.WriteSettings("0111 F11", Desktop.Restore);
             Form1 form = Desktop.Start();
 
             Assert.False(form.Visible);

@@ -10,9 +10,6 @@ namespace VirtualScreenMaximizer.Tests
 {
     public class MaximizerTests
     {
-        private const string Maximize = "011122 Shift, Control F11";
-        private const string Restore = "011120 Shift, Control F9";
-
         private static IntPtr HotkeyId(string name)
         {
             var ids = (Dictionary<string, int>)typeof(Maximizer).GetField("hotkeyIds", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
@@ -22,23 +19,16 @@ namespace VirtualScreenMaximizer.Tests
         [Fact]
         public void MaximizeHotkeyStretchesTheForegroundWindowAndRestoreHotkeyPutsItBack()
         {
-            Desktop.WriteSettings(Maximize, Restore);
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
             Form1 form = Desktop.Start();
-            IntPtr window;
-            using (Process xterm = Desktop.Xterm(out window))
-            {
-                Rectangle before = Desktop.Rect(window);
-                Assert.Equal(new Rectangle(0, 0, 1824, 768), Desktop.PressAndWait("ctrl+shift+F11", window));
-                Assert.Equal(before, Desktop.PressAndWait("ctrl+shift+F9", window));
-                xterm.Kill();
-            }
+            Desktop.AssertHotkeysStretchAndRestore("ctrl+shift+F11", "ctrl+shift+F9");
             form.Dispose();
         }
 
         [Fact]
         public void StretchSpansTheChosenAreasAndNeedsAScreenInEachDirection()
         {
-            Desktop.WriteSettings(Maximize, Restore);
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
             Form1 form = Desktop.Start();
             ConfiguredMockScreens screens = (ConfiguredMockScreens)Desktop.Field(form, "configuredMockScreens");
             MockScreen left = screens.Values.OrderBy(s => s.Bounds.Left).First();
@@ -78,7 +68,7 @@ namespace VirtualScreenMaximizer.Tests
         [Fact]
         public void RestoreLeavesAWindowAloneThatIsNotStretched()
         {
-            Desktop.WriteSettings(Maximize, Restore);
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
             Form1 form = Desktop.Start();
             ConfiguredMockScreens screens = (ConfiguredMockScreens)Desktop.Field(form, "configuredMockScreens");
             IntPtr window;

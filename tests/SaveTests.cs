@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -8,13 +7,10 @@ namespace VirtualScreenMaximizer.Tests
 {
     public class SaveTests
     {
-        private const string Maximize = "011122 Shift, Control F11";
-        private const string Restore = "011120 Shift, Control F9";
-
         [Fact]
         public void SaveStoresAndRegistersThePressedHotkeysAndPutsTheWorkingAreaChoiceInForce()
         {
-            Desktop.WriteSettings(Maximize, Restore);
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
             Form1 form = Desktop.Start();
             Desktop.Call(form, "notifyIcon1_DoubleClick", form, EventArgs.Empty);
             TextBox maxBox = (TextBox)Desktop.Field(form, "textBoxMaxHK");
@@ -31,14 +27,7 @@ namespace VirtualScreenMaximizer.Tests
             Assert.True(((ConfiguredMockScreens)Desktop.Field(form, "configuredMockScreens")).UseWorkingArea);
             Assert.Equal("Alt F5", ((TextBox)Desktop.Field(new Form1(), "textBoxMaxHK")).Text);
 
-            IntPtr window;
-            using (System.Diagnostics.Process xterm = Desktop.Xterm(out window))
-            {
-                Rectangle before = Desktop.Rect(window);
-                Assert.Equal(new Rectangle(0, 0, 1824, 768), Desktop.PressAndWait("alt+F5", window));
-                Assert.Equal(before, Desktop.PressAndWait("ctrl+F6", window));
-                xterm.Kill();
-            }
+            Desktop.AssertHotkeysStretchAndRestore("alt+F5", "ctrl+F6");
             form.Dispose();
         }
 
