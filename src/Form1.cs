@@ -332,6 +332,10 @@ namespace VirtualScreenMaximizer
             this.Height = screensPanel.Top + Height - screensPanel.Bottom + (int)(winBounds.Height / ratio) + 2 * screensPanelMargin + 2 * SMSpacing;
             screensPanel.Height = (int)(winBounds.Height / ratio) + 2 * screensPanelMargin + 2 * SMSpacing;
             screensPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            // The old labels and toggles are disposed, as removing them alone would keep their
+            // window handles.
+            while (screensPanel.Controls.Count > 0)
+                screensPanel.Controls[0].Dispose();
             screensPanel.Controls.Clear();
             foreach (KeyValuePair<string, MockScreen> entry in configuredMockScreens)
             {
@@ -404,9 +408,9 @@ namespace VirtualScreenMaximizer
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             saveSettings();
-            // Closing saves and hides the form instead of destroying it, so the tray icon keeps
-            // working. Quit ends the app through ExitThread.
-            e.Cancel = true;
+            // Closing by the user saves and hides the form instead of destroying it, so the tray
+            // icon keeps working. Quit ends the app through ExitThread, and a session end closes it.
+            e.Cancel = (e.CloseReason == CloseReason.UserClosing);
         }
 
         private void toolStripMenuItem2_Click(object sender, EventArgs e)

@@ -104,6 +104,24 @@ namespace VirtualScreenMaximizer.Tests
         }
 
         [Fact]
+        public void ClosingTheWindowSavesAndHidesItButASessionEndLetsItClose()
+        {
+            Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
+            Form1 form = Desktop.Start();
+            Desktop.Call(form, "notifyIcon1_DoubleClick", form, EventArgs.Empty);
+            ((CheckBox)Desktop.Field(form, "UseWorkingAreaCheckbox")).Checked = true;
+            form.Close();
+            Desktop.Pump(200);
+
+            Assert.False(form.Visible || form.IsDisposed);
+            Assert.Contains("key=\"UseWorkingArea\" value=\"True\"", File.ReadAllText(Desktop.ConfigPath));
+            FormClosingEventArgs sessionEnd = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+            Desktop.Call(form, "Form1_FormClosing", form, sessionEnd);
+            Assert.False(sessionEnd.Cancel);
+            form.Dispose();
+        }
+
+        [Fact]
         public void AboutShowsTheNameAndVersionAndOkClosesIt()
         {
             Desktop.WriteSettings(Desktop.Maximize, Desktop.Restore);
