@@ -55,7 +55,7 @@ namespace VirtualScreenMaximizer
                             // The stored value looks like "011122 Shift, Control F11". The first
                             // three characters are the Alt, Control and Shift flags ('1' means
                             // set), and the rest is the numeric key value, here 122 for F11.
-                            maxKey = new Maximizer.ConfiguredKey(ksplit[0][0] == '1' ? true : false, ksplit[0][1] == '1' ? true : false, ksplit[0][2] == '1' ? true : false, Convert.ToInt32(ksplit[0].Substring(3)));
+                            maxKey = new Maximizer.ConfiguredKey(ksplit[0][0] == '1', ksplit[0][1] == '1', ksplit[0][2] == '1', Convert.ToInt32(ksplit[0].Substring(3)));
                         }
                         if(ksplit.Length > 1)
                         {
@@ -75,7 +75,7 @@ namespace VirtualScreenMaximizer
                     {
                         if (ksplit[0].Length >= 5)
                         {
-                            resKey = new Maximizer.ConfiguredKey(ksplit[0][0] == '1' ? true : false, ksplit[0][1] == '1' ? true : false, ksplit[0][2] == '1' ? true : false, Convert.ToInt32(ksplit[0].Substring(3)));
+                            resKey = new Maximizer.ConfiguredKey(ksplit[0][0] == '1', ksplit[0][1] == '1', ksplit[0][2] == '1', Convert.ToInt32(ksplit[0].Substring(3)));
                         }
                         if (ksplit.Length > 1)
                         {
@@ -102,7 +102,7 @@ namespace VirtualScreenMaximizer
                         mockScreen = new MockScreen(config.AppSettings.Settings["ScreenDeviceName" + i].Value);
                         mockScreen.Vertical = (config.AppSettings.Settings["ScreenVertical" + i].Value.ToLower() == "true");
                         mockScreen.Horizontal = (config.AppSettings.Settings["ScreenHorizontal" + i].Value.ToLower() == "true");
-                        configuredMockScreens.Add(mockScreen.DeviceName.ToString(), mockScreen);
+                        configuredMockScreens.Add(mockScreen.DeviceName, mockScreen);
                         Console.WriteLine(mockScreen.Horizontal);
 
                     }
@@ -277,7 +277,7 @@ namespace VirtualScreenMaximizer
                 MockScreen configuredMockScreen = new MockScreen(s);
                 // Keys in the dictionary are neutered device names, both when loaded and when
                 // added below, so the lookup has to use the same form.
-                if (configuredMockScreens.ContainsKey(Maximizer.neuterDeviceName(key)))
+                if (configuredMockScreens.ContainsKey(key))
                 {
                     configuredMockScreen.Vertical = noConfig || configuredMockScreens[key].Vertical;
                     configuredMockScreen.Horizontal = noConfig || configuredMockScreens[key].Horizontal;
@@ -288,8 +288,8 @@ namespace VirtualScreenMaximizer
                 else
                 {
                     configuredMockScreens.Add(configuredMockScreen.DeviceName, configuredMockScreen);
-                    configuredMockScreens[configuredMockScreen.DeviceName].Horizontal |= (noConfig ? true : false);
-                    configuredMockScreens[configuredMockScreen.DeviceName].Vertical |= (noConfig ? true : false); ;
+                    configuredMockScreens[configuredMockScreen.DeviceName].Horizontal |= noConfig;
+                    configuredMockScreens[configuredMockScreen.DeviceName].Vertical |= noConfig;
                 }
             }
 
@@ -352,7 +352,7 @@ namespace VirtualScreenMaximizer
                 label.AutoSize = false;
                 label.Size = new SizeF(mockScreen.Bounds.Width / ratio, mockScreen.Bounds.Height / ratio).ToSize();
                 label.Location = location;
-                label.Text = mockScreen.DeviceName + "\n" + mockScreen.Bounds.Width + "x" + mockScreen.Bounds.Height; ;
+                label.Text = mockScreen.DeviceName + "\n" + mockScreen.Bounds.Width + "x" + mockScreen.Bounds.Height;
                 label.Tag = mockScreen;
                 // Control names are fixed because ShowHelp looks up the resource "help_" + Name.
                 label.Name = "ScreenLabel";
