@@ -413,7 +413,7 @@ namespace VirtualScreenMaximizer
             e.Cancel = (e.CloseReason == CloseReason.UserClosing);
         }
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             AboutBox about = new AboutBox();
             about.ShowDialog(this);

@@ -138,7 +138,7 @@ namespace VirtualScreenMaximizer.Tests
                 ((Button)about.AcceptButton).PerformClick();
             };
             timer.Start();
-            Desktop.Call(form, "toolStripMenuItem2_Click", form, EventArgs.Empty);
+            Desktop.Call(form, "aboutToolStripMenuItem_Click", form, EventArgs.Empty);
 
             Assert.Contains("VirtualScreenMaximizer", shown);
             Assert.Contains(typeof(Form1).Assembly.GetName().Version.ToString(), shown);
