@@ -295,19 +295,19 @@ namespace VirtualScreenMaximizer
 
             // The names are collected first and removed afterwards, because a Dictionary cannot be
             // changed while it is being enumerated.
-            List<String> configs = new List<String>();
+            List<String> incompleteNames = new List<String>();
             foreach (KeyValuePair<String, MockScreen> entry in configuredMockScreens)
             {
                 // Entries flagged Incomplete are dropped before the bounds are measured, so that
                 // only the remaining entries feed the union and the drawing.
                 if (entry.Value.Incomplete)
                 {
-                    configs.Add(entry.Value.DeviceName);
+                    incompleteNames.Add(entry.Value.DeviceName);
                 }
             }
-            foreach (String config in configs)
+            foreach (String deviceName in incompleteNames)
             {
-                configuredMockScreens.Remove(config);
+                configuredMockScreens.Remove(deviceName);
 
             }
             Rectangle winBounds = Rectangle.Empty;
