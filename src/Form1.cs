@@ -245,6 +245,9 @@ namespace VirtualScreenMaximizer
 
         private void quitToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            // The tray icon is taken away here, as its finalizer, left to do it after the loop has
+            // ended, can hang the exit.
+            notifyIcon1.Visible = false;
             Application.ExitThread();
         }
 

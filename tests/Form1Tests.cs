@@ -27,6 +27,7 @@ namespace VirtualScreenMaximizer.Tests
             Application.Run(form);
 
             Assert.False(visible);
+            Assert.False(((NotifyIcon)Desktop.Field(form, "notifyIcon1")).Visible);
             Assert.Equal("Shift, Control F11", ((TextBox)Desktop.Field(form, "textBoxMaxHK")).Text);
             Assert.Equal("Shift, Control F9", ((TextBox)Desktop.Field(form, "textBoxResHK")).Text);
         }
